@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace CloseTest
+{
+    public partial class Window1View : Window
+    {
+
+    }
+}
