@@ -42,6 +42,14 @@ namespace CloseTest
                 // if the user has already closed it.
                 vm.RequestClose += w.Close;
 
+                // Hand each key press of the window to the ViewModel's close command,
+                // before the text box can take it, as a command source would.
+                w.PreviewKeyDown += (s, e) =>
+                {
+                    if (vm.CloseWindow2Command.CanExecute(e))
+                        vm.CloseWindow2Command.Execute(e);
+                };
+
                 // Create binding. We chose to do it here in order to leave view layer totally ignorant of the ViewModel.
                 w.DataContext = vm;
 
