@@ -16,14 +16,14 @@ namespace CloseTest
         }
 
         #region OpenWindow2Command
-        RelayCommand _openWindow1Command;
+        RelayCommand _openWindow2Command;
         public ICommand OpenWindow2Command
         {
             get
             {
-                if (_openWindow1Command == null)
-                    _openWindow1Command = new RelayCommand(() => this.OpenWindow2(), () => this.CanOpenWindow2());
-                return _openWindow1Command;
+                if (_openWindow2Command == null)
+                    _openWindow2Command = new RelayCommand(() => this.OpenWindow2(), () => this.CanOpenWindow2());
+                return _openWindow2Command;
             }
         }
         public void OpenWindow2()
