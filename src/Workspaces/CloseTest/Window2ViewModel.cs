@@ -26,17 +26,17 @@ namespace CloseTest
             get
             {
                 if (_closeWindow2Command == null)
-                    _closeWindow2Command = new RelayCommand<KeyEventArgs>(p => this.Close2(p), p => this.CanClose2(p));
+                    _closeWindow2Command = new RelayCommand<KeyEventArgs>(p => this.CloseWindow2(p), p => this.CanCloseWindow2(p));
                 return _closeWindow2Command;
             }
         }
-        public void Close2(KeyEventArgs e)
+        public void CloseWindow2(KeyEventArgs e)
         {
             if (e.Key == Key.Escape)
                 this.Close();
         }
 
-        public bool CanClose2(KeyEventArgs e)
+        public bool CanCloseWindow2(KeyEventArgs e)
         {
             return e.Key == Key.Escape;
         }
