@@ -74,7 +74,7 @@ namespace CloseTest
         }
         private UInt16 HIWORD(UInt32 l)
         {
-            return (UInt16)(((UInt32)(l) >> 16) & 0xFFFF);
+            return (UInt16)((l >> 16) & 0xFFFF);
         }
 
         #region Window Command handling (to simulate main window commands going to main window)
